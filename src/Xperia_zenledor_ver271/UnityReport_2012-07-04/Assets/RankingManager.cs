@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class RankingManager : MonoBehaviour {
 	
-	private string rankingUrl = "http://ranking.example/gameranking/t_samurai_swim.php";
+	public string rankingUrl = "http://ranking.example/gameranking/t_samurai_swim.php";
 
 	// Response handler
 	public delegate void OnComplete(bool status, WWW www);

@@ -1,5 +1,5 @@
 // The start: does Unity's part for samurai swim. It lays out each scene in code as the editor would,
-// calls Start once in scene order, then per frame FixedUpdate, Update and OnGUI, and hands it the
+// calls Awake and then Start once in scene order, then per frame FixedUpdate, Update and OnGUI, and hands it the
 // player's commands, read from standard input one a line.
 using System;
 using System.Linq;
@@ -67,6 +67,7 @@ public static class Game {
 		if (level == 0) Opening();
 		else if (level == 1) Swim();
 		else Ranking();
+		Send("Awake");
 		Send("Start");
 	}
 
@@ -93,6 +94,14 @@ public static class Game {
 
 	static void Swim () {
 		Human human = Diver("human"), human2 = Diver("human2");
+		GameObject t = Put("TimeLanel", 0, 4);
+		t.AddComponent<GUIText>();
+		t.AddComponent<TimeLanel>();
+		GameObject c = Put("MainCamera", 0, 1, -10);
+		c.AddComponent<Camera>();
+		MainCamera cam = c.AddComponent<MainCamera>();
+		cam.human = human; cam.HumanObj = human.gameObject;
+		cam.human2 = human2; cam.HumanObj2 = human2.gameObject;
 		GameObject g = Put("O2Gauge", -2, 4);
 		g.AddComponent<Animator>();
 		O2Gauge gauge = g.AddComponent<O2Gauge>();
@@ -103,14 +112,6 @@ public static class Game {
 			gauge.Bar[i] = Put("Bar" + i, -2, 4);
 			gauge.Bar[i].AddComponent<SpriteRenderer>();
 		}
-		GameObject c = Put("MainCamera", 0, 1, -10);
-		c.AddComponent<Camera>();
-		MainCamera cam = c.AddComponent<MainCamera>();
-		cam.human = human; cam.HumanObj = human.gameObject;
-		cam.human2 = human2; cam.HumanObj2 = human2.gameObject;
-		GameObject t = Put("TimeLanel", 0, 4);
-		t.AddComponent<GUIText>();
-		t.AddComponent<TimeLanel>();
 	}
 
 	static void Ranking () {

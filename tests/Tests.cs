@@ -46,7 +46,7 @@ public class GameTests {
 		Game.Do("wait 150");
 		Assert.Equal(1f, human.transform.position.y);
 		Assert.True(o2 < O2());
-		Assert.Contains("goal True", Swim(150));
+		Assert.Matches("goal True.*time 01:19:99,", Swim(150));
 		string best = PlayerPrefs.GetString("HightScore");
 		Assert.Equal(best, PlayerPrefs.GetString("NowScore"));
 		Game.Do("scene game");
@@ -100,7 +100,7 @@ public class GameTests {
 		Game.Do("scene ranking");
 		Object.FindObjectOfType<RankingManager>().SetScore("rival", "95.5", "Jiro", (ok, www) => {});
 		string orange = "  " + new Color(1, 0.5f, 0) + "\n", white = "  " + new Color(1, 1, 1) + "\n";
-		string list = "1位  Taro" + orange + "SCORE  01:20:02" + orange + "2位  Jiro" + white + "SCORE  01:35:50" + white;
+		string list = "1位  Taro" + orange + "SCORE  01:19:99" + orange + "2位  Jiro" + white + "SCORE  01:35:50" + white;
 		Assert.EndsWith(list + "scroll 0", Game.Do("name Taro"));
 		Assert.Equal(list + "scroll 30", Game.Do("scroll 30"));
 	}

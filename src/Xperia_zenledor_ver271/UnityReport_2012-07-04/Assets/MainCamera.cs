@@ -10,7 +10,7 @@ public class MainCamera : MonoBehaviour {
 	public static bool IsBeforeDead = false;
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		if(IsBeforeDead){//撤退で戻ってきた場合
 			IsBeforeDead = false;
 			human.gameObject.SetActive(false);

@@ -13,7 +13,7 @@ public class O2Gauge : MonoBehaviour {
 	Animator animator;
 	// Use this for initialization
 	void Start(){
-		if(MainCamera.IsBeforeDead){//撤退で戻ってきた場合
+		if(!human.gameObject.activeSelf){//撤退で戻ってきた場合
 			human = human2;
 			head = head2;
 		}

@@ -22,7 +22,7 @@ public class TimeLanel : MonoBehaviour {
 			string timerText = string.Format("{0:00}:{1:00}:{2:00}"
 											,(Mathf.Floor(time/60))
 											,(Mathf.Floor(time%60))
-											,(((time%1)*100)));
+											,(Mathf.Floor((time%1)*100)));
 			gtxt.text = timerText;
 		}
 		

@@ -23,22 +23,22 @@ public static class Game {
 		string[] words = line.Split(' ', 2);
 		string arg = words.Length > 1 ? words[1] : "";
 		switch (words[0]) {
-		case "scene": Load(Array.IndexOf(scenes, arg)); break;
-		case "wait": for (int i = int.Parse(arg); 0 < i; i--) Frame(); return Show();
-		case "tap":
+		case "scene" when scenes.Contains(arg): Load(Array.IndexOf(scenes, arg)); break;
+		case "wait" when int.TryParse(arg, out int n): for (int i = n; 0 < i; i--) Frame(); return Show();
+		case "tap" when Application.loadedLevel == 1:
 			Vector3 p = Object.FindObjectOfType<Human>().transform.position - Camera.main.transform.position;
 			Input.mousePosition = p * 100 + new Vector3(Screen.width / 2, Screen.height / 2, 0);
 			Input.mouseDown = true;
 			break;
-		case "ad":
+		case "ad" when Application.loadedLevel == 0:
 			GameObject button = Object.FindObjectOfType<ShowAd>().gameObject;
 			button.SendMessage("OnMouseDown");
 			string pressed = "ad button pressed: scale " + button.transform.localScale.x + "\n";
 			button.SendMessage("OnMouseUp");
 			return pressed + Show();
 		case "name": GUI.typed = arg; GUI.pressed = true; break;
-		case "scroll": Input.touches = new[] { new Touch(TouchPhase.Moved, new Vector2(0, float.Parse(arg))) }; break;
-		default: return "commands: scene opening|game|ranking, wait N, tap, ad, name TEXT, scroll DY";
+		case "scroll" when float.TryParse(arg, out float dy): Input.touches = new[] { new Touch(TouchPhase.Moved, new Vector2(0, dy)) }; break;
+		default: return "commands: scene opening|game|ranking, wait N, tap (game), ad (opening), name TEXT, scroll DY";
 		}
 		Frame();
 		return Show();

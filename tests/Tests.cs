@@ -34,6 +34,8 @@ public class GameTests {
 		Assert.InRange(walker.position.x, -0.2f, 0);
 		Assert.Equal("ad button pressed: scale 0.1\nwalker x -0.11, ad button scale 0.135", Game.Do("ad"));
 		Assert.Equal(1, Object.FindObjectOfType<AppCManager>().shown);
+		foreach (string slip in new[] { "scene opning", "tap", "wait x", "scroll x" })
+			Assert.StartsWith("commands:", Game.Do(slip));
 	}
 
 	[Fact]
@@ -62,6 +64,7 @@ public class GameTests {
 	[Fact]
 	public void TappingWithoutPauseLightsTheBarsAndTheRetreatPlaysHuman2 () {
 		Game.Do("scene game");
+		Assert.StartsWith("commands:", Game.Do("ad"));
 		Human human = Object.FindObjectOfType<Human>();
 		int[] thresholds = { 10, 300, 600, 900, 1200, 1500 };
 		string bars = "";

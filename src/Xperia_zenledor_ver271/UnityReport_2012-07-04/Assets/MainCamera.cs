@@ -27,15 +27,6 @@ public class MainCamera : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		//目標値
-		float targetY = 0;
-		//見ているオブジェクトが水面にいるなら
-		if(0 < HumanObj.transform.position.y){
-			targetY = (HumanObj.transform.position.y);
-		}
-		//見ているオブジェクトが潜水中なら
-		targetY = HumanObj.transform.position.y;
-		targetY = transform.position.y;
 		transform.position = Vector3.MoveTowards (
 				transform.position,
 				new Vector3(HumanObj.transform.position.x,HumanObj.transform.position.y,-10),

@@ -117,8 +117,8 @@ public class RankingScene : MonoBehaviour {
 		scrollPosition = GUI.BeginScrollView(new Rect(10,10,Screen.width-20,Screen.height-10),scrollPosition,new Rect(0,0,220,scViewHeight));
 		if(jsonData != null){
 		for(int i=0;jsonData.Count > i;i++){
-			float it = float.Parse((string)jsonData[i]["score"]);
-			string time = string.Format("{0:00}:{1:00}:{2:00}",(Math.Floor(it/60)),(Math.Floor(it%60)),(Math.Floor((it%1)*100)));
+			float score = float.Parse((string)jsonData[i]["score"]);
+			string time = string.Format("{0:00}:{1:00}:{2:00}",(Math.Floor(score/60)),(Math.Floor(score%60)),(Math.Floor((score%1)*100)));
 			if((string)jsonData[i]["user_id"] == playerId){
 				GUI.Label(new Rect(30,margin_bottom*i,100,20),(i+1)+"位  "+jsonData[i]["name"],myStyle2);
 				GUI.Label(new Rect(50,margin_bottom*i+line_height,100,20),"SCORE  "+time,myStyle2);
